@@ -1,0 +1,6 @@
+namespace CaldeLia.CanViz.Data.Packets
+{
+    public interface IInputPacket {
+        PacketType Type { get; }
+    }
+}

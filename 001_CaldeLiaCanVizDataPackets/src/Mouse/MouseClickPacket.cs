@@ -1,0 +1,13 @@
+namespace CaldeLia.CanViz.Data.Packets.Mouse
+{
+    public class MouseClickPacket:IInputPacket
+    {
+        public byte Button { get; set; }
+
+        public ushort X { get; set; }
+
+        public ushort Y { get; set; }
+
+        public PacketType Type => PacketType.MouseClick;
+    }
+}

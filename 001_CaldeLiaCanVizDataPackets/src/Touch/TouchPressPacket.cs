@@ -1,0 +1,28 @@
+namespace CaldeLia.CanViz.Data.Packets.Touch {
+
+    /// <summary>
+    /// packet for touch event press
+    /// </summary>
+    public class TouchPressPacket : TouchPacket {
+
+        /// <summary>
+        /// horizontal location
+        /// </summary>
+        public ushort X { get; set; }
+
+        /// <summary>
+        /// vertical location
+        /// </summary>
+        public ushort Y { get; set; }
+
+        /// <summary>
+        /// pressure
+        /// </summary>
+        public float Pressure { get; set; }
+
+        /// <summary>
+        /// type of the packet
+        /// </summary>
+        public override PacketType Type => PacketType.TouchPress;
+    }
+}

@@ -1,0 +1,14 @@
+using CaldeLia.CanViz.Server.Modules;
+using CaldeLia.Core.Services;
+
+namespace CaldeLia.CanViz.Server {
+
+    /// <summary>
+    /// program entry point
+    /// </summary>
+    public static class Program {
+        public static void Main() {
+            new CanVizService().StartService();
+        }
+    }
+}
