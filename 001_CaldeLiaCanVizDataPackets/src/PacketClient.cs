@@ -84,6 +84,13 @@ namespace CaldeLia.CanViz.Data.Packets {
 			}
 		}
 
+		static byte[] Serialize(IInputPacket packet) {
+			using(MemoryStream stream = new MemoryStream()) {
+				PacketManager.WritePacket(new BinaryWriter(stream), packet);
+				return stream.ToArray();
+			}
+		}
+
 		void Disconnect() {
 			try {
 				client.Close();
@@ -101,6 +108,7 @@ namespace CaldeLia.CanViz.Data.Packets {
                     while(client.Connected) {
                         try {
                             IInputPacket packet = PacketManager.ReadPacket(reader);
+                            OnBytesReceived(Serialize(packet).Length);
                             PacketReceived?.Invoke(packet);
                         }
                         catch(Exception e) {
@@ -128,7 +136,9 @@ namespace CaldeLia.CanViz.Data.Packets {
 
 						if(packet != null) {
 							try {
-								PacketManager.WritePacket(writer, packet);
+								byte[] data = Serialize(packet);
+								writer.Write(data);
+								OnBytesSent(data.Length);
 								PacketSent?.Invoke(packet);
 							}
 							catch(Exception) {

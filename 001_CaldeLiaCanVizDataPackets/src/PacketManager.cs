@@ -18,7 +18,7 @@ namespace CaldeLia.CanViz.Data.Packets {
 			{PacketType.MouseMove, new MouseMoveSerializer()},
 			{PacketType.MouseWheel, new MouseWheelEventSerializer()},
 			{PacketType.ScreenUpdate, new ScreenUpdateSerializer()},
-			{PacketType.ChunkUpdate, new ChunkUpdateSerializer()},
+			{PacketType.ChunkedUpdate, new ChunkUpdateSerializer()},
 			{PacketType.Command, new CommandSerializer()},
 			{PacketType.RegionUpdate, new RegionUpdateSerializer()},
 			{PacketType.ScreenDimensions, new ScreenDimensionsPacketSerializer()},

@@ -2,7 +2,7 @@ using CaldeLia.Drawing.Bitmap;
 
 namespace CaldeLia.CanViz.Server.Modules.Screen {
     /// <summary>
-    /// Returns the task to run on the next frame, so a task can replace itself or chain to another.
+    /// Returns a task to run at once on the same frame, so a task can chain to another, or null.
     /// </summary>
     public interface IScreenTask {
         IScreenTask Process(FastBitmap screenaccess);

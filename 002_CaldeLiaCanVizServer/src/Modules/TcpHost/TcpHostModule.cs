@@ -30,7 +30,14 @@ namespace CaldeLia.CanViz.Server.Modules.TcpHost {
         }
 
         void OnTCPClient(IAsyncResult ar) {
-            TcpClient client = listener.EndAcceptTcpClient(ar);
+            TcpClient client;
+            try {
+                client = listener.EndAcceptTcpClient(ar);
+            }
+            catch(ObjectDisposedException) {
+                // listener was stopped
+                return;
+            }
             listener.BeginAcceptTcpClient(OnTCPClient, null);
             ClientConnected?.Invoke(new PacketClient(client));
         }

@@ -8,7 +8,7 @@ namespace CaldeLia.CanViz.Data {
 	public class RLECompressor {
 		IEnumerable<byte> CreateChunk(int count, int pixel) {
 			if(count == 1) {
-				yield return (byte)(pixel >> 17);
+				yield return (byte)((pixel >> 17) & 0x7F);
 				yield return (byte)(pixel >> 8);
 				yield return (byte)pixel;
 			}
