@@ -55,13 +55,14 @@ namespace CaldeLia.CanViz.Server.Modules.Screen {
 
         private ScreenDimensionsPacket CreateDimensions() {
             System.Windows.Forms.Screen[] screens = System.Windows.Forms.Screen.AllScreens;
+            OutputInformation output = Output;
             return new ScreenDimensionsPacket {
-                Name = screens[Output.Index].DeviceName,
-                Width = Output.Width,
-                Height = Output.Height,
+                Name = screens[output.Index].DeviceName,
+                Width = output.Width,
+                Height = output.Height,
                 ChunkSize = chunksize,
                 AvailableDisplays = screens.Length,
-                CapturedDisplay = Output.Index
+                CapturedDisplay = output.Index
             };
         }
 
