@@ -49,6 +49,11 @@ namespace CaldeLia.CanViz.Tests {
 
             sender.Stop();
             Assert.True(disconnected.WaitOne(5000));
+
+            // a client closed before it ever ran has no socket left to name
+            PacketClient idle = new PacketClient(new TcpClient());
+            idle.Stop();
+            Assert.Equal("???", idle.ToString());
         }
 
         [Fact]

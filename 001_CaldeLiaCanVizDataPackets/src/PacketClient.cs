@@ -14,6 +14,7 @@ namespace CaldeLia.CanViz.Data.Packets {
 		readonly object sendlock = new object();
 		readonly AutoResetEvent sendwait = new AutoResetEvent(true);
 		readonly Queue<IInputPacket> sendqueue = new Queue<IInputPacket>();
+		int disconnected;
 
 		/// <summary>
 		/// creates a new client
@@ -92,6 +93,9 @@ namespace CaldeLia.CanViz.Data.Packets {
 		}
 
 		void Disconnect() {
+			if(Interlocked.Exchange(ref disconnected, 1) == 1)
+				return;
+
 			try {
 				client.Close();
 			}
@@ -159,8 +163,9 @@ namespace CaldeLia.CanViz.Data.Packets {
 		/// <summary>Returns a string that represents the current object.</summary>
 		/// <returns>A string that represents the current object.</returns>
 		public override string ToString() {
-			if(client.Client.Connected)
-				return $"{client.Client.RemoteEndPoint}";
+			Socket socket = client.Client;
+			if(socket != null && socket.Connected)
+				return $"{socket.RemoteEndPoint}";
 
 			return "???";
 		}

@@ -27,7 +27,7 @@ namespace CaldeLia.CanViz.Server.Modules.Screen {
             this.chunklist = chunklist;
         }
         public IScreenTask Process(FastBitmap screenaccess) {
-            Bitmap target = new Bitmap(width, height, PixelFormat.Format32bppArgb);
+            using Bitmap target = new Bitmap(width, height, PixelFormat.Format32bppArgb);
             using(FastBitmap targetaccess = new FastBitmap(target)) {
                 screenaccess.Blit(targetaccess, x, y, 0, 0, width, height);
             }
