@@ -13,7 +13,7 @@ namespace CaldeLia.CanViz.Server {
                 uint temp = i;
                 for (int j = 8; j > 0; j--) {
                     if ((temp & 1) == 1)
-                        temp = (uint)((temp >> 1) ^ poly);
+                        temp = (temp >> 1) ^ poly;
                     else
                         temp >>= 1;
                 }
@@ -30,10 +30,10 @@ namespace CaldeLia.CanViz.Server {
         /// <summary>
         /// add new byte to the hash
         /// </summary>
-        /// <param name="bytes">byte to add</param>
-        public void Update(byte bytes) {
-            byte index = (byte)(((crc) & 0xff) ^ bytes);
-            crc = (uint)((crc >> 8) ^ table[index]);
+        /// <param name="value">byte to add</param>
+        public void Update(byte value) {
+            byte index = (byte)((crc & 0xff) ^ value);
+            crc = (crc >> 8) ^ table[index];
         }
     }
 }

@@ -24,12 +24,12 @@ namespace CaldeLia.CanViz.Server.Modules.Screen {
             int chunkheight = (int)Math.Ceiling((double)height / chunksize);
             checksums = new uint[chunkwidth * chunkheight];
             changedchunks = new ScreenChunk[chunkwidth * chunkheight];
-            for(int chunkindex = 0; chunkindex < chunkheight; ++chunkindex) {
+            for(int chunky = 0; chunky < chunkheight; ++chunky) {
 
-                for(int chunkindex2 = 0; chunkindex2 < chunkwidth; ++chunkindex2) {
-                    int cs = Math.Min(chunksize, width - chunkindex2 * chunksize);
-                    int ce = Math.Min(chunksize, height - chunkindex * chunksize);
-                    tasklist.AddTask(new CheckScreenTask(chunkindex2 * chunksize, chunkindex * chunksize, cs, ce, chunkindex2, chunkindex, checksums, chunkindex * chunkwidth + chunkindex2, this));
+                for(int chunkx = 0; chunkx < chunkwidth; ++chunkx) {
+                    int areawidth = Math.Min(chunksize, width - chunkx * chunksize);
+                    int areaheight = Math.Min(chunksize, height - chunky * chunksize);
+                    tasklist.AddTask(new CheckScreenTask(chunkx * chunksize, chunky * chunksize, areawidth, areaheight, chunkx, chunky, checksums, chunky * chunkwidth + chunkx, this));
                 }
             }
         }
