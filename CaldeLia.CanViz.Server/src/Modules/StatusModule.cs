@@ -45,8 +45,8 @@ namespace CaldeLia.CanViz.Server.Modules {
             }
             UploadRateChanged?.Invoke($"{updatarate} {(SizeUnit)sizeunit}");
 
-            GrabChanged?.Invoke($"{grab / 10000000.0}s");
-            EncodeChanged?.Invoke($"{encode / 10000000.0}s");
+            GrabChanged?.Invoke($"{(double)grab / TimeSpan.TicksPerSecond}s");
+            EncodeChanged?.Invoke($"{(double)encode / TimeSpan.TicksPerSecond}s");
             FramesChanged?.Invoke($"{frames} FPS");
 
             frames = 0;
