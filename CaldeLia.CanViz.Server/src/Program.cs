@@ -1,4 +1,3 @@
-using CaldeLia.CanViz.Server.Modules;
 using CaldeLia.Core.Services;
 
 namespace CaldeLia.CanViz.Server {

@@ -1,5 +1,4 @@
 using System.IO;
-using CaldeLia.CanViz.Data.Packets;
 
 namespace CaldeLia.CanViz.Data.Packets.Serialization;
 

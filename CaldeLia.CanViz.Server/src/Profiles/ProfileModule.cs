@@ -105,7 +105,7 @@ namespace CaldeLia.CanViz.Server.Profiles {
 
         private void LoadProfile(string filename) {
             using(FileStream stream = File.OpenRead(filename)) {
-                ApplicationProfile profile = CaldeLia.Japi.Json.JSON.Read<ApplicationProfile>(stream, false);
+                ApplicationProfile profile = JSON.Read<ApplicationProfile>(stream, false);
                 AddProfile(profile);
             }
         }
