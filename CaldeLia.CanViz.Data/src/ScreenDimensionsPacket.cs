@@ -11,7 +11,7 @@ namespace CaldeLia.CanViz.Data.Packets {
 		public string Name { get; set; }
 
 		/// <summary>
-		/// wiidth of the screen
+		/// width of the screen
 		/// </summary>
 		public int Width { get; set; }
 

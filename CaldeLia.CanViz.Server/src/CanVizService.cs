@@ -39,7 +39,7 @@ namespace CaldeLia.CanViz.Server {
         protected override void OnStart(string[] args) {
             base.OnStart(args);
 
-            // add interal modules
+            // add internal modules
             context.AddModule(new PacketModule(context));
             context.AddModule(new TcpHostModule(context));
             context.AddModule(new ClientModule(context));

@@ -6,8 +6,8 @@ using CaldeLia.CanViz.Data.Packets.Screen;
 
 namespace CaldeLia.CanViz.Data.Packets.Serialization.Screen {
     public class ChunkUpdateSerializer : PacketSerializer<ScreenChunksPacket> {
-        IEnumerable<ScreenChunk> ReadChunks(BinaryReader reader, int chunklength) {
-            for(int i=0;i<chunklength;++i) {
+        IEnumerable<ScreenChunk> ReadChunks(BinaryReader reader, int chunkcount) {
+            for(int i=0;i<chunkcount;++i) {
                 ScreenChunk chunk=new ScreenChunk {X=reader.ReadInt32(),Y=reader.ReadInt32()};
                 int datalength = reader.ReadInt32();
                 chunk.Data = ReadBlock(reader, datalength);
